@@ -53,7 +53,17 @@ namespace _p51Configurator
 
         internal void timer_Tick(object sender, EventArgs e)
         {
-            data.joystick.Poll();
+            try
+            {
+                data.joystick.Poll();
+            }
+            catch (InputException)
+            {
+                // Unplugged or no longer acquired: acquire it again, and poll once it is back.
+                results.Text = "The joystick is lost; waiting for it to come back.";
+                try { data.joystick.Acquire(); } catch (InputException) { }
+                return;
+            }
             data.update();
             results.Text = "Axis     Values  Resolution\n"
                 + row("X", data.CountX, data.ResX) + row("Y", data.CountY, data.ResY)

@@ -2,6 +2,7 @@
 // members JoyResTester calls. Its joysticks play back recordings: DIRECTINPUT_JOYSTICKS lists
 // files (path separator between them); each file that exists is one game controller, named by
 // its file name, and each Poll() makes its next line "X Y Z Rx Ry Rz Slider0 Slider1" the state.
+// Removing the file unplugs it: Acquire() and Poll() then throw InputException.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,6 +16,11 @@ namespace Microsoft.DirectX.DirectInput
     public enum DeviceDataFormat { Joystick }
     [Flags]
     public enum CooperativeLevelFlags { NonExclusive = 2, Background = 8 }
+
+    public class InputException : Exception
+    {
+        public InputException(string message) : base(message) { }
+    }
 
     public struct DeviceInstance
     {
@@ -68,21 +74,27 @@ namespace Microsoft.DirectX.DirectInput
 
     public class Device
     {
+        private string file;
         private string[] lines;
         private int next = 0;
         private JoystickState state = new JoystickState(new int[8]);
 
         public Device(Guid instance)
         {
-            lines = File.ReadAllLines(Manager.recordings[instance]);
+            file = Manager.recordings[instance];
+            lines = File.ReadAllLines(file);
         }
 
         public void SetDataFormat(DeviceDataFormat format) { }
         public void SetCooperativeLevel(Control parent, CooperativeLevelFlags flags) { }
-        public void Acquire() { }
+        public void Acquire()
+        {
+            if (!File.Exists(file)) throw new InputException("The device is not attached.");
+        }
 
         public void Poll()
         {
+            Acquire();
             if (next < lines.Length)
                 state = new JoystickState(Array.ConvertAll(lines[next++].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries), int.Parse));
         }

@@ -81,6 +81,16 @@ namespace _p51Configurator
                 form.timer.Stop();
                 Assert.Contains("X             3        1024\n", form.results.Text);
                 Assert.Contains("Slider        3          64\n", form.results.Text);
+
+                // Unplugged, the tick says so; plugged in again, polling goes on.
+                string file = Path.Combine(Path.GetTempPath(), "Test Stick.txt");
+                string[] lines = File.ReadAllLines(file);
+                File.Delete(file);
+                form.timer_Tick(form.timer, EventArgs.Empty);
+                Assert.Equal("The joystick is lost; waiting for it to come back.", form.results.Text);
+                File.WriteAllLines(file, lines);
+                form.timer_Tick(form.timer, EventArgs.Empty);
+                Assert.Contains("X             3        1024\n", form.results.Text);
             }
         }
 
