@@ -120,7 +120,7 @@ namespace _p51Configurator
             this.JoyID = joyID.ToString();
 
             this.inverted = inverted;
-            axisID = (string)defAxis.Clone();
+            axisID = defAxis;
             this.axisValue = axisValue;
         }
 
